@@ -149,6 +149,14 @@ public AudioSource audioSource;
 [HideInInspector]
 public NetworkSpaceship HeadAva;
 
+//куда смотрим (из h, v) и то же в своих координатах, концы шага
+Vector3 look;
+Vector3 move2;
+Vector3 startpos;
+Vector3 endpos;
+//цвет своего корабля для логов
+Color color { get { return HeadAva.color; } }
+
 
 private void Awake()
 {
@@ -1597,8 +1605,8 @@ public void MyReset()
 
 			transform.localPosition = waywayway;
 
-			// Marks the cube found by the last ray cast, which was taken before the teleport.
-			hitInfo_curcube.transform.GetComponent<CubeBeh>().IsHeroThere = true;
+			// Marks the start cube the hero now stands on.
+			StartCube.GetComponent<CubeBeh>().IsHeroThere = true;
 
 
 
@@ -1912,9 +1920,8 @@ public char[] SetDo(CubeBeh[] way)
 
 
 
-		// way[gamewalk + 1] is read before any check that it exists, so the path array must end in
-		// a null entry or the last step indexes past the end.
-		while (way.Length > gamewalk && way[gamewalk + 1] != null)
+		// Walks the pairs of neighbouring cubes; a null entry also ends the path.
+		while (way.Length > gamewalk + 1 && way[gamewalk + 1] != null)
 		{
 			Vector3 dist = way[gamewalk + 1].transform.localPosition - way[gamewalk].transform.localPosition;
 

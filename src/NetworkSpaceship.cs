@@ -21,6 +21,8 @@ public partial class NetworkSpaceship : NetworkBehaviour
     [SyncVar]
     [HideInInspector]
     public string playerName; //имя
+    [SyncVar]
+    public Color color;     // цвет игрока
     /// <summary>
     /// The hook copies each synced Num value into lifeCount.
     /// </summary>
@@ -506,12 +508,10 @@ public partial class NetworkSpaceship : NetworkBehaviour
             }
 
 
-            // Turn and move keys go only to the server; the owner's queue fills from its own echo
-            // only for the keys that also call actions.Add, so these arrow commands are replayed
-            // by the other clients, not here.
+            // RpcInputCommand skips the owner, so every key adds its command to the own queue too.
             if (Input.GetKeyDown(KeyCode.RightArrow))
             {
-
+                actions.Add('r');
                 CmdInputCommand('r');
                 if (netLog)
                 {
@@ -521,7 +521,7 @@ public partial class NetworkSpaceship : NetworkBehaviour
             }
             if (Input.GetKeyDown(KeyCode.LeftArrow))
             {
-
+                actions.Add('l');
                 CmdInputCommand('l');
                 if (netLog)
                 {
@@ -532,7 +532,7 @@ public partial class NetworkSpaceship : NetworkBehaviour
             }
             if (Input.GetKeyDown(KeyCode.UpArrow))
             {
-
+                actions.Add('g');
                 CmdInputCommand('g');
                 if (netLog)
                 {
@@ -552,13 +552,12 @@ public partial class NetworkSpaceship : NetworkBehaviour
                 }
             }
             // Shooting ends the turn: 'f' is queued before 'p', so the shot runs first and the
-            // pass follows on the next tick.
+            // pass follows once the hero can act again.
             if (Input.GetKeyDown(KeyCode.LeftControl))
             {
                 actions.Add('f');
                 CmdInputCommand('f');
 
-                IsMyMove = false;
                 actions.Add('p');
                 CmdInputCommand('p');
                 if (netLog)
@@ -590,6 +589,17 @@ public partial class NetworkSpaceship : NetworkBehaviour
     public void SendComand(char command)
     {
         this.CmdInputCommand(command);
+    }
+
+    // имена, под которыми персонаж отправляет команды
+    public void CallCmdInputCommand(char com)
+    {
+        CmdInputCommand(com);
+    }
+
+    public void CallCmdActClear()
+    {
+        CmdActClear();
     }
 
     [Server]

@@ -5,6 +5,8 @@ namespace UnityStandardAssets.Water
     public partial class MeshContainer
     {
         public Mesh mesh;
+        public Vector3[] vertices;
+        public Vector3[] normals;
 
 
         /// <summary>
