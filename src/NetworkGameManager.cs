@@ -70,12 +70,14 @@ public class NetworkGameManager : NetworkBehaviour
             return;
         }
 
+        // Ход получает только тот, чей герой уже может действовать: воскрешение снимает ход с героя
         _curship %= sShips.Count;
-        if (sShips[_curship].IsReadyToPass)
+        NetworkSpaceship next = sShips[(_curship + 1) % sShips.Count];
+        if (sShips[_curship].IsReadyToPass && next.MyChar.CanDo())
         {
             sShips[_curship].IsReadyToPass = false;
             _curship = (_curship + 1) % sShips.Count;
-            GiveMove(sShips[_curship]);
+            GiveMove(next);
         }
     }
 
