@@ -358,10 +358,11 @@ public partial class NetworkSpaceship : NetworkBehaviour
             MyChar.isBlink = false;
             MyChar.teamcolor.color = this.color; //ставим цвет-выделение персонажу
             this.GetComponent<Image>().color = this.color;      // ставим цвет-выделение для аватарки;
-            MyChar.Go();
+            // Popped before Go, which may replace the queue (a blocked bot queues its swing).
             List<char> temactions = actions.GetRange(1, actions.Count - 1);
             actions.Clear();
             actions.InsertRange(0, temactions);
+            MyChar.Go();
             
             if (netLog)
             {
