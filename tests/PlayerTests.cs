@@ -79,6 +79,8 @@ public class PlayerTests : Play
         Assert.True(Human.IsReadyToPass);
         Assert.False(S.Klad);
         Assert.All(GameObject.FindGameObjectsWithTag("forblock"), b => Assert.False(b.GetComponent<Button>().interactable));
+        S.Settle();
+        Assert.All(GameObject.FindGameObjectsWithTag("forblock"), b => Assert.True(b.GetComponent<Button>().interactable));
     }
 
     [Fact]

@@ -4,39 +4,36 @@ using Ability = NetworkCharacter.Ability;
 
 public class RuleTests : Play
 {
-    // Bot1 takes six blows from the human; the count of kills tells how its rolls went.
-    int KillsOnBot1(params Ability[] abilities)
+    // Bot1 takes six blows from the human, on the start board or after the human's first step;
+    // the count of kills tells how its rolls went.
+    int KillsOnBot1(bool stepFirst, params Ability[] abilities)
     {
         S = Scene.Build();
         S.Characters.Models[0]._Ability = abilities;
-        S.Run(10);
+        S.Settle();
+        if (stepFirst) Press(KeyCode.UpArrow);
         for (int i = 0; i < 6; i++) Bot1.MyChar.HitMe(Human);
         return Human.kill;
-    }
-
-    // The human runs into the wall (0,2)-(0,3) with WallsJump: through it or dead.
-    (int, int) WallJump()
-    {
-        S = Scene.Build();
-        S.Characters.Models[1]._Ability = new[] { Ability.RandgeAttack, Ability.WallsJump };
-        S.Settle();
-        Press(KeyCode.UpArrow, KeyCode.UpArrow);
-        Input.PressKey(KeyCode.UpArrow);
-        S.Run(60);
-        return (Human.dies, At(Hero).Item2);
     }
 
     [Fact]
     public void Seeded_rolls_come_out_the_same_on_the_same_board()
     {
-        int dodge = KillsOnBot1(Ability.AwayFromSwing);
+        Assert.Equal(6, KillsOnBot1(false, Ability.AwayFromSwing));
         Random.Range(0, 100);
-        Assert.Equal(dodge, KillsOnBot1(Ability.AwayFromSwing));
-        Assert.Equal(0, KillsOnBot1(Ability.BlockSwing));
-        Assert.Equal(6, KillsOnBot1());
-        var jump = WallJump();
+        Assert.Equal(3, KillsOnBot1(true, Ability.AwayFromSwing));
+        Assert.Equal(0, KillsOnBot1(true, Ability.BlockSwing));
+        Assert.Equal(6, KillsOnBot1(true));
+
+        // WallsJump: on this board the roll lets the hero through the wall (0,2)-(0,3), and shows it.
+        S = Scene.Build();
+        S.Characters.Models[1]._Ability = new[] { Ability.RandgeAttack, Ability.WallsJump };
+        S.Settle();
         Random.Range(0, 100);
-        Assert.Equal(jump, WallJump());
+        Press(KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.UpArrow);
+        Assert.Equal((0, 3), At(Hero));
+        Assert.Equal(0, Human.dies);
+        Assert.True(Wall(0, 2.5f).GetComponent<Renderer>().enabled);
     }
 
     [Fact]

@@ -73,7 +73,7 @@ namespace UnityEngine
             for (var t = from.GetType(); t != null; t = t.BaseType)
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
                                               System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !f.IsInitOnly)
+                    if ((f.Attributes & System.Reflection.FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly)
                         f.SetValue(to, Copy(f.GetValue(from), map));
         }
 
