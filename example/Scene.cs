@@ -235,7 +235,7 @@ public class Scene
         lines.Add(klad ? $"treasure: ({klad.transform.localPosition.x},{klad.transform.localPosition.z})  life {klad.GetComponent<box>().selflifecount}/{klad.GetComponent<box>().selflife}" : "treasure: gone");
         lines.Add("walls shown: " + string.Join(" ", Plate.GetComponentsInChildren<WallBeh>().Where(w => w.GetComponent<Renderer>().enabled).Select(w => w.transform.localPosition)));
         lines.Add("overlay: " + string.Join(" | ", GUI.drawn) + $"  camera turned {Rig.rotation.eulerAngles.y:0.#}");
-        lines.Add($"menu: {Fields.newgame.text} | {Fields.langset.text} | flag {GameObject.FindWithTag("flag").GetComponent<Image>().sprite}" +
+        lines.Add($"menu: {Fields.newgame.text} | {Fields.langset.text} | flag {GameObject.FindWithTag("flag").GetComponent<Image>().sprite ?? Fields.startflag.sprite}" +
                   $"  sfx {Lang.ActiveSFX}  hints {Lang.ActiveHints}  music {Lang.ActiveMusic}  menu music {Lang.ActiveMusicMenu}" +
                   (Camera.main.GetComponent<AudioSource>().isPlaying ? " (playing)" : ""));
         return string.Join(Environment.NewLine, lines);
