@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test plays on a fresh scene from example/, with nothing saved yet.</summary>
-public abstract class Play
+public abstract class Play : IDisposable
 {
     protected Scene S;
     protected NetworkSpaceship Human => S.Human;
@@ -19,6 +19,8 @@ public abstract class Play
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "klad-test-" + Guid.NewGuid() + ".txt");
         S = Scene.Build();
     }
+
+    public void Dispose() => File.Delete(PlayerPrefs.path);
 
     // Keys as the player types them; each waits until it is the human's move again.
     protected void Press(params KeyCode[] keys)
