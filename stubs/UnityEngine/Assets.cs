@@ -31,11 +31,10 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        [NonSerialized] Dictionary<string, float> floats = new Dictionary<string, float>();
         [NonSerialized] AnimatorStateInfo current = new AnimatorStateInfo { state = "idle" };
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public void SetFloat(string name, float value) => floats[name] = value;
+        public void SetFloat(string name, float value) { }  // no float drives a state here
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current;
 
         internal void Tick()

@@ -96,10 +96,11 @@ namespace UnityEngine
             var all = Live();
             var now = new HashSet<(Collider, Collider)>();
             foreach (var t in all.Where(c => c.isTrigger))
+            {
+                t.Box(out var a0, out var a1);
                 foreach (var o in all)
                 {
                     if (o.gameObject == t.gameObject || (o.isTrigger && o.id < t.id)) continue;
-                    t.Box(out var a0, out var a1);
                     o.Box(out var b0, out var b1);
                     if (!(a0.x < b1.x && b0.x < a1.x && a0.y < b1.y && b0.y < a1.y && a0.z < b1.z && b0.z < a1.z)) continue;
                     now.Add((t, o));
@@ -107,6 +108,7 @@ namespace UnityEngine
                     foreach (var b in t.GetComponents<MonoBehaviour>()) Host.Send(b, "OnTriggerEnter", o);
                     foreach (var b in o.GetComponents<MonoBehaviour>()) Host.Send(b, "OnTriggerEnter", t);
                 }
+            }
             foreach (var c in all) c.swept = false;
             touching = now;
         }
