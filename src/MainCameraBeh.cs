@@ -46,7 +46,7 @@ public class MainCameraBeh : MonoBehaviour {
                 Vector2 tp = Input.GetTouch(0).deltaPosition;
                 // Touch y counts from the bottom, so drags in the lower half turn the rig the
                 // opposite way from the upper half.
-                if (Input.GetTouch(0).position.y < Screen.currentResolution.height / 2)
+                if (Input.GetTouch(0).position.y < Screen.height / 2)
                 {
                     // 5 pixels of horizontal drag make 1 degree. Requires the camera to have a
                     // parent.

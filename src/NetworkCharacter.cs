@@ -1516,12 +1516,12 @@ void DeadAndArise()
 					else
 					if (createdrotate.eulerAngles.y == 90)
 					{
-						v = 0; h = -1;
+						v = 0; h = 1;
 		}
 						else
 						if (createdrotate.eulerAngles.y == 270)
 						{
-							v = 0; h = 1;
+							v = 0; h = -1;
 		}
 
 		// Respawn starts InAirLevel above the cube. Falling then lowers the hero by 0.2 per tick
@@ -1590,12 +1590,12 @@ public void MyReset()
 		else
 					if (createdrotate.eulerAngles.y == 90)
 		{
-			v = 0; h = -1;
+			v = 0; h = 1;
 		}
 		else
 						if (createdrotate.eulerAngles.y == 270)
 		{
-			v = 0; h = 1;
+			v = 0; h = -1;
 		}
 
 

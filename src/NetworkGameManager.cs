@@ -35,7 +35,8 @@ public class NetworkGameManager : NetworkBehaviour
 
     bool _started = false;
     int _curship = 0;
-    Coroutine _timertick;
+    [HideInInspector]
+    public Coroutine _timertick;           // таймер хода, его останавливает пропуск хода
 
     void Awake()
     {

@@ -241,7 +241,7 @@ public partial class NetworkSpaceship : NetworkBehaviour
         MyChar.transform.rotation = Quaternion.Euler(MyChar.StartCube.GetComponent<CubeBeh>().startdir);
 
         // Facing is taken from the exact Y euler angle of the start direction: 0 gives v 1, 180
-        // gives v -1, 90 gives h -1, 270 gives h 1. Any other angle leaves v and h unchanged.
+        // gives v -1, 90 gives h 1, 270 gives h -1. Any other angle leaves v and h unchanged.
         if (MyChar.transform.rotation.eulerAngles.y == 0f)
         {
             MyChar.v = 1;
@@ -255,12 +255,12 @@ public partial class NetworkSpaceship : NetworkBehaviour
         else if (MyChar.transform.rotation.eulerAngles.y == 90f)
         {
             MyChar.v = 0;
-            MyChar.h = -1;
+            MyChar.h = 1;
         }
         else if (MyChar.transform.rotation.eulerAngles.y == 270f)
         {
             MyChar.v = 0;
-            MyChar.h = 1;
+            MyChar.h = -1;
         }
 
         if (netLog)
@@ -436,7 +436,7 @@ public partial class NetworkSpaceship : NetworkBehaviour
             NetworkGameManager.sInstance.roundstart = -99;
             if (isServer)
             {
-                StopCoroutine(NetworkGameManager.sInstance.ServerTimerTick());
+                NetworkGameManager.sInstance.StopCoroutine(NetworkGameManager.sInstance._timertick);
             }
 
             step = 0;       // говорим, что мы перешли

@@ -95,10 +95,13 @@ public class HeroTests : Play
     [Fact]
     public void Death_respawns_at_the_first_free_bot_start_when_the_own_start_is_taken()
     {
+        S.Cube(3, 0).startdir = new Vector3(0, 270, 0);
         ReplaceThenKill();
         Assert.Equal(1, Human.kill);
         Assert.Equal((3, 0), At(Bot1.MyChar));
         Assert.Equal(0.5f, Bot1.MyChar.transform.localPosition.y, 3);
+        Assert.Equal(270f, Bot1.MyChar.transform.rotation.eulerAngles.y);
+        Assert.Equal((-1f, 0f), (Bot1.MyChar.h, Bot1.MyChar.v));
         Assert.True(S.Cube(3, 0).IsHeroThere);
         Assert.False(S.Cube(0, 0).IsHeroThere);
     }
@@ -244,5 +247,8 @@ public class HeroTests : Play
         Assert.Equal((0f, 1f), (Hero.h, Hero.v));
         Assert.True(S.Cube(0, 0).IsHeroThere);
         Assert.False(S.Cube(1, 0).IsHeroThere);
+        S.Cube(0, 0).startdir = new Vector3(0, 90, 0);
+        Hero.MyReset();
+        Assert.Equal((1f, 0f), (Hero.h, Hero.v));
     }
 }

@@ -26,12 +26,14 @@ public class PlayerTests : Play
     [Fact]
     public void Hero_is_created_above_its_start_cube_facing_startdir_and_falls_onto_it()
     {
+        Place(3, 6, 6, 90);
         S.Run(1);
         var hero = S.Ships[2].MyChar;
         Assert.Equal("Miner", hero.CharacterName[0]);
         Assert.Equal(new[] { 0f, 1.5f, 6f }, new[] { hero.transform.localPosition.x, hero.transform.localPosition.y, hero.transform.localPosition.z });
         Assert.Equal(180f, hero.transform.rotation.eulerAngles.y);
         Assert.Equal((0f, -1f), (hero.h, hero.v));
+        Assert.Equal((1f, 0f), (S.Ships[3].MyChar.h, S.Ships[3].MyChar.v));
         Assert.Equal(Scene.Colors[2], hero.GetComponentInChildren<Renderer>().materials[0].color);
         Assert.True(S.Cube(0, 6).IsHeroThere);
         S.Run(10);

@@ -180,7 +180,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(Coroutine c) => Host.coroutines.Remove(c);
-        public void StopCoroutine(IEnumerator routine) => Host.coroutines.RemoveAll(c => c.routine == routine);
     }
 
     public sealed class Coroutine
