@@ -322,7 +322,7 @@ void FixedUpdate()
 				{
 
 					HeadAva.actions.Add('p');
-					HeadAva.CallCmdInputCommand('p');
+					HeadAva.CmdInputCommand('p');
 
 
 				}
@@ -483,7 +483,7 @@ if (readytoswing)
 				{
 
 					HeadAva.actions.Add('p');
-					HeadAva.CallCmdInputCommand('p');
+					HeadAva.CmdInputCommand('p');
 
 				}
 
@@ -802,7 +802,7 @@ if (readytofire)
 				{
 
 					HeadAva.actions.Add('p');
-					HeadAva.CallCmdInputCommand('p');
+					HeadAva.CmdInputCommand('p');
 
 
 				}
@@ -916,7 +916,7 @@ if ((hitInfo_frontstaycube.collider && !hitInfo_frontcube.collider && !hitInfo_f
 					if (HeadAva.isLocalPlayer)
 					{
 						HeadAva.actions.Clear();
-						HeadAva.CallCmdActClear();
+						HeadAva.CmdActClear();
 
 
 					}
@@ -929,11 +929,11 @@ if ((hitInfo_frontstaycube.collider && !hitInfo_frontcube.collider && !hitInfo_f
 					{
 
 						HeadAva.actions.Clear();
-						HeadAva.CallCmdActClear();
+						HeadAva.CmdActClear();
 
 
 						HeadAva.actions.Add('f');
-						HeadAva.CallCmdInputCommand('f');
+						HeadAva.CmdInputCommand('f');
 
 					}
 
@@ -1020,7 +1020,7 @@ void MyHeroMove()
 					{
 
 						HeadAva.actions.Add('p');
-						HeadAva.CallCmdInputCommand('p');
+						HeadAva.CmdInputCommand('p');
 
 
 					}
@@ -1062,7 +1062,7 @@ void MyHeroMove()
 					{
 
 						HeadAva.actions.Add('p');
-						HeadAva.CallCmdInputCommand('p');
+						HeadAva.CmdInputCommand('p');
 
 
 					}
@@ -1107,7 +1107,7 @@ void MyHeroMove()
 						{
 
 							HeadAva.actions.Add('p');
-							HeadAva.CallCmdInputCommand('p');
+							HeadAva.CmdInputCommand('p');
 
 
 						}
@@ -1142,7 +1142,7 @@ void MyHeroMove()
 						{
 
 							HeadAva.actions.Add('p');
-							HeadAva.CallCmdInputCommand('p');
+							HeadAva.CmdInputCommand('p');
 
 
 						}
@@ -1799,7 +1799,7 @@ private void JustDoIt()
 		{
 
 			HeadAva.actions.Add('g');
-			HeadAva.CallCmdInputCommand('g');
+			HeadAva.CmdInputCommand('g');
 
 			curcom++;
 		}
@@ -1809,7 +1809,7 @@ private void JustDoIt()
 			{
 
 				HeadAva.actions.Add('l');
-				HeadAva.CallCmdInputCommand('l');
+				HeadAva.CmdInputCommand('l');
 
 				curcom++;
 			}
@@ -1819,7 +1819,7 @@ private void JustDoIt()
 				{
 
 					HeadAva.actions.Add('r');
-					HeadAva.CallCmdInputCommand('r');
+					HeadAva.CmdInputCommand('r');
 
 					curcom++;
 				}
@@ -1840,7 +1840,7 @@ private void JustDoIt()
 
 						//Если бот остался он должен завершить ход
 						HeadAva.actions.Add('p');
-						HeadAva.CallCmdInputCommand('p');
+						HeadAva.CmdInputCommand('p');
 
 
 
@@ -2217,7 +2217,7 @@ private void IamFreez()
 		{
 
 			HeadAva.actions.Add('p');
-			HeadAva.CallCmdInputCommand('p');
+			HeadAva.CmdInputCommand('p');
 
 
 		}

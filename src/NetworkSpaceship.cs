@@ -592,17 +592,6 @@ public partial class NetworkSpaceship : NetworkBehaviour
         this.CmdInputCommand(command);
     }
 
-    // имена, под которыми персонаж отправляет команды
-    public void CallCmdInputCommand(char com)
-    {
-        CmdInputCommand(com);
-    }
-
-    public void CallCmdActClear()
-    {
-        CmdActClear();
-    }
-
     [Server]
     public void Kill()
     {
