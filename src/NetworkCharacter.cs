@@ -378,7 +378,7 @@ if (HaveAbility(Ability.SwingAttack) && hitInfo_frontcube.collider != null && hi
 						ActiveAbil = 0;
 					}
 		
-NetworkGameManager.sInstance.mCanvas.transform.Find("UserControl/PanelDown/Fire").GetComponent<UnityEngine.UI.Image>().sprite = NetworkGameManager.sInstance.AbilIcon[ActiveAbil];
+NetworkGameManager.sInstance.mCanvas.transform.Find("UserControl/PanelDown/Fire").GetComponent<Image>().sprite = NetworkGameManager.sInstance.AbilIcon[ActiveAbil];
 
 
 }
@@ -732,7 +732,7 @@ if (readytofire)
 
 				if (particlefire != null)
 					{
-						 UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(particlefire, BulletFrom.position, this.transform.rotation), 2.0f);
+						 Destroy(Instantiate(particlefire, BulletFrom.position, this.transform.rotation), 2.0f);
 					}
 				MyBullet.transform.rotation = transform.rotation;
 
@@ -749,7 +749,7 @@ if (readytofire)
 
 
 
-				UnityEngine.Object.Destroy(MyBullet, 2.0f);
+				Destroy(MyBullet, 2.0f);
 				readytofire = false;
 
 			if (HaveAbility(Ability.RangeNotDropSteps) && HeadAva.step>0&&HeadAva.isLocalPlayer && !HeadAva.AmIBot)
@@ -1000,7 +1000,7 @@ void MyHeroMove()
 				{
 						m_Animator.SetBool("wall", iswall);
 
-						UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate(NetworkGameManager.sInstance.WallH[NetworkGameManager.sInstance._numlevel].GetComponent<WallBeh>().walldieeffect, transform), 2.0f);
+						Destroy(Instantiate(NetworkGameManager.sInstance.WallH[NetworkGameManager.sInstance._numlevel].GetComponent<WallBeh>().walldieeffect, transform), 2.0f);
 
 
 
